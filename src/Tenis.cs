@@ -255,6 +255,7 @@ public class Tenis : MonoBehaviour {
 						PlayerPrefs.SetInt("grav2",grav);
 						PlayerPrefs.SetInt("resistance2",resistance);
 						PlayerPrefs.SetInt("resis2",resis);
+						PlayerPrefs.SetInt("timescale2",timescale);
 					}
 					#endregion
 				}
