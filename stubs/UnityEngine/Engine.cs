@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine {
 	public static class Engine {
-		public const float frameTime = 1 / 60f;
+		const float frameTime = 1 / 60f;
 		public static List<string> events = new List<string>();
 		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static List<(IEnumerator routine, float time, int frame)> coroutines = new List<(IEnumerator, float, int)>();
