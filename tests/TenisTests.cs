@@ -104,7 +104,7 @@ public class TenisTests {
 	[Fact]
 	public void TopBarCyclesOpponentsAndPlayerBServesAfterTwoPoints() {
 		Start();
-		foreach (string opponent in new[] { "Comp 1", "Comp 2", "Comp 3", "Comp 4", "Player B", "Comp 0", "Comp 1", "Comp 2", "Comp 3", "Comp 4", "Player B" }) {
+		foreach (string opponent in new[] { "Comp 1", "Comp 2", "Comp 3", "Comp 4", "Player B" }) {
 			Tap(400, 460);
 			Assert.EndsWith(opponent, GUI.shown[0].Split("  [")[0]);
 		}
@@ -113,6 +113,8 @@ public class TenisTests {
 			Scene.Do("wait 200");
 		}
 		Assert.Equal(new Vector3(170, 100, 0), Ball);
+		Tap(400, 460);
+		Assert.EndsWith("Comp 0", GUI.shown[0].Split("  [")[0]);
 	}
 
 	[Fact]
@@ -124,7 +126,7 @@ public class TenisTests {
 		Assert.Contains("MiddleLeft", GUI.shown.First(s => s.StartsWith(" Q. ")));
 		Assert.Contains("MiddleRight", GUI.shown.First(s => s.StartsWith(" S.")));
 		Assert.Equal(0, PlayerPrefs.GetInt("stronaL", 1));
-		Start("stronaL=0");
+		Restart();
 		Assert.True(Scene.tenis.cam.transform.position.z > 0);
 	}
 
