@@ -86,7 +86,7 @@ public class Tenis : MonoBehaviour {
             punkt.GetComponent<Renderer>().material.color = Color.yellow;
             al.Add(punkt);
         }
-		Time.fixedDeltaTime = 0.0165f;
+		Time.fixedDeltaTime = 0.023f * Mathf.Pow(1.04f, 10 - timescale);
 		white = Resources.Load("WhiteTexture") as Texture2D;
 		GP = Resources.Load("GP") as Texture2D;
 		lewoprawo = Resources.Load("lewoprawo") as Texture2D;
@@ -396,7 +396,7 @@ public class Tenis : MonoBehaviour {
 		// only then.
 		if(!sun){
             if (UnityEngine.Random.value < 0.2f)
-                now = (Color)(kolory[(int)(UnityEngine.Random.value * kolory.Count)]);
+                now = (Color)(kolory[(int)(UnityEngine.Random.value * kolory.Count) % kolory.Count]);
 			if(stan == Stany.serw)
                 pilka.GetComponent<Renderer>().material.color = pilka.GetComponent<Renderer>().material.color * 0.96f
                     + 0.04f * now;
@@ -534,7 +534,7 @@ public class Tenis : MonoBehaviour {
                 this.sun = false;
             if(this.stan == Stany.stolA || this.stan == Stany.serw)
                 this.serwis(true, (punktyA+punktyB+1)%4 >1 && comp == 5);
-            if (this.stan == Stany.stolB || this.stan == Stany.serw2)
+            else if (this.stan == Stany.stolB || this.stan == Stany.serw2)
                 this.serwis(false, (punktyA+punktyB+1)%4 >1 && comp == 5);
         }
 		#endregion
@@ -690,7 +690,7 @@ public class Tenis : MonoBehaviour {
         this.sun = false;
 		// The computer swings only on B's bounce when comp is below 5.
 		if(comp<5 && this.stan == Stany.stolB){
-			wylosowano = comp == 4 ? (int)(UnityEngine.Random.value*4) : comp;
+			wylosowano = comp == 4 ? (int)(UnityEngine.Random.value*4) % 4 : comp;
 			// Tries up to 250 random racket placements. losuj sets j to 1000 on the first
 			// predicted landing inside its target, which ends the loop. If none hits, the last try
 			// is used.
@@ -839,7 +839,7 @@ public class Tenis : MonoBehaviour {
         {
            interstitial.Show();
         }else  if ( UnityEngine.Random.value < 0.5f )
-        {interstitial.Destroy(); RequestInterstitial();}
+        {interstitial.Destroy(); interstitial = null; RequestInterstitial();}
     }
 
 	private int framee;

@@ -57,7 +57,7 @@ public class TenisTests {
 	public void ServeBouncesOnBothHalves() {
 		Start();
 		TapBall(-70, 50);
-		Scene.Do("wait 80");
+		Scene.Do("wait 150");
 		Assert.Equal(new[] { "sound wRak", "sound wStol2", "sound wStol2" }, Engine.events.Where(e => e.StartsWith("sound")).Take(3));
 	}
 
@@ -108,10 +108,11 @@ public class TenisTests {
 			Tap(400, 460);
 			Assert.EndsWith(opponent, GUI.shown[0].Split("  [")[0]);
 		}
-		for (int i = 0; i < 2; i++) {
-			TapBall(0, -120);
-			Scene.Do("wait 200");
-		}
+		TapBall(0, -120);
+		Scene.Do("wait 200");
+		TapBall(0, 120);
+		Scene.Do("wait 200");
+		Assert.StartsWith("Player A      0 : 2", GUI.shown[0]);
 		Assert.Equal(new Vector3(170, 100, 0), Ball);
 		Tap(400, 460);
 		Assert.EndsWith("Comp 0", GUI.shown[0].Split("  [")[0]);
