@@ -171,14 +171,14 @@ public class Tenis : MonoBehaviour {
             {
                 // Records the frame the prompt first appeared. Taps in the next 40 frames are
                 // ignored, so a finger still down from play cannot hit it.
-                if (this.framee < 1)
-                    this.framee = Time.frameCount;
+                if (this.promptFrame < 1)
+                    this.promptFrame = Time.frameCount;
                 GUI.skin.label.alignment = TextAnchor.MiddleCenter;
                 GUI.skin.label.fontSize = (int)((Mathf.Min(Screen.width, Screen.height)) * 0.1f);
                 GUI.color = Color.black;
                 GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), white);
                 GUI.color = Color.white;
-                if (GUI.Button(new Rect(0, 0, Mathf.Min(Screen.width, Screen.height), Mathf.Min(Screen.width, Screen.height)), Resources.Load("pele3") as Texture2D, GUI.skin.label) && Time.frameCount > this.framee + 40)
+                if (GUI.Button(new Rect(0, 0, Mathf.Min(Screen.width, Screen.height), Mathf.Min(Screen.width, Screen.height)), Resources.Load("pele3") as Texture2D, GUI.skin.label) && Time.frameCount > this.promptFrame + 40)
                 {
                     PlayerPrefs.SetInt("gi", PlayerPrefs.GetInt("gi", 0) + 6000);
                     Application.OpenURL("market://details?id=com.MelmeVia.tableTennis");
@@ -190,7 +190,7 @@ public class Tenis : MonoBehaviour {
                     GUI.skin.label.alignment = TextAnchor.MiddleCenter;
                     GUI.skin.label.fontSize = (int)((Mathf.Min(Screen.width, Screen.height)) * 0.07f);
                     GUI.color = Color.red;
-                    if (GUI.Button(new Rect(Screen.height, Screen.height * 0.93f, Screen.width - Screen.height, Screen.height * 0.07f), "CLOSE", GUI.skin.label) && Time.frameCount > this.framee + 40)
+                    if (GUI.Button(new Rect(Screen.height, Screen.height * 0.93f, Screen.width - Screen.height, Screen.height * 0.07f), "CLOSE", GUI.skin.label) && Time.frameCount > this.promptFrame + 40)
                     {
                         PlayerPrefs.SetInt("gi", PlayerPrefs.GetInt("gi", 0) + 6000);
                     }
@@ -202,7 +202,7 @@ public class Tenis : MonoBehaviour {
                     GUI.Label(new Rect(0, Screen.width, Screen.width, Screen.height - Screen.width), "^ OPEN" + "\n\n" + "DO YOU ENJOY THIS GAME?");
                     GUI.skin.label.fontSize = (int)((Mathf.Min(Screen.width, Screen.height)) * 0.06f);
                     GUI.color = Color.red;
-                    if (GUI.Button(new Rect(0, Screen.height * 0.95f, Screen.width, Screen.height * 0.05f), "CLOSE", GUI.skin.label) && Time.frameCount > this.framee + 40)
+                    if (GUI.Button(new Rect(0, Screen.height * 0.95f, Screen.width, Screen.height * 0.05f), "CLOSE", GUI.skin.label) && Time.frameCount > this.promptFrame + 40)
                     {
                         PlayerPrefs.SetInt("gi", PlayerPrefs.GetInt("gi", 0) + 6000);
                     }
@@ -387,7 +387,7 @@ public class Tenis : MonoBehaviour {
 				this.punktyB = this.punktyA = 0;
                 // The ad coroutine is started before the screen switches, and it waits 0.1 s
                 // before showing.
-                StartCoroutine(korotyna());
+                StartCoroutine(ShowInterstitial());
 			this.przerywnik = 1;
 				PlayerPrefs.SetInt("gier",PlayerPrefs.GetInt("gier",0) + 1);
 		}
@@ -832,7 +832,7 @@ public class Tenis : MonoBehaviour {
             ((this.rakietka.transform.position.y > 77) && Mathf.Abs(this.rakietka.transform.position.x) < 137 ? 77 : 1) * 
 			         Vector3.up + Vector3.forward*rakietka.transform.position.z;
 	}
-	private IEnumerator korotyna()
+	private IEnumerator ShowInterstitial()
     {
         yield return new WaitForSeconds(0.1f);
         if (interstitial.IsLoaded())
@@ -842,7 +842,7 @@ public class Tenis : MonoBehaviour {
         {interstitial.Destroy(); interstitial = null; RequestInterstitial();}
     }
 
-	private int framee;
+	private int promptFrame;
     private enum Stany
     {
         stolA = 1, stolB = -1, net = 0, serw = 2, bb = 3, serw2 = 4
