@@ -14,19 +14,19 @@ public class Tenis : MonoBehaviour {
 	public AudioClip wStol, wStol2, wRak, wRak1, wRak2, wSiata, wSiata2, wKant;
 	private Texture2D white, lewoprawo, lewoprawo2, lp, GP, maGra;
 	private GameObject stary;
-	private Rect r1,r2,r3;
+	private Rect topBar,sideButton,r3;
 	private WaitForSeconds wfs;
-    private Color now;
+    private Color targetColor;
 	private GUIStyle mojstyl = new GUIStyle();
-	private ArrayList al = new ArrayList(), kolory = new ArrayList();
-	private Vector3 rot = Vector3.zero, v = Vector2.zero, pop, popp, n, pom, rrr,
-	                akt, vPilki, pp, fr, to, rr;
-	private float kat, czasOdbicia, moc, sunF, poleY, pole, czasWin, czas = 0f, tt, czasB = float.PositiveInfinity,
+	private ArrayList dots = new ArrayList(), kolory = new ArrayList();
+	private Vector3 rot = Vector3.zero, v = Vector2.zero, pop, popp, n, touch, racketTry,
+	                akt, vPilki, windUp, fr, to, rr;
+	private float kat, czasOdbicia, moc, sunF, poleY, pole, czasWin, czas = 0f, swingProgress, czasB = float.PositiveInfinity,
 	              gravity = 1.03f, opor = 0.0015f, oporS = 0.0011f, stosunek = 0.25f, czasSet, czasPaluch;
 	private int difficulty = 1, timescale = 10, i, j, punktyA, punktyB, roznica,
                 grav=10, resistance=10, resis=10, comp, przerywnik, wylosowano;
     private static InterstitialAd interstitial;
-	private bool sun = true, stronaL = true, jest, showDots = true, bFirstShot, kant, gornyBut, siata, f, czyB;
+	private bool sun = true, stronaL = true, jest, showDots = true, bFirstShot, kant, gornyBut, siata, keepWaiting, czyB;
 	#endregion
     private void RequestInterstitial()
     {
@@ -84,7 +84,7 @@ public class Tenis : MonoBehaviour {
         {
             punkt = GameObject.CreatePrimitive(PrimitiveType.Cube);
             punkt.GetComponent<Renderer>().material.color = Color.yellow;
-            al.Add(punkt);
+            dots.Add(punkt);
         }
 		Time.fixedDeltaTime = 0.023f * Mathf.Pow(1.04f, 10 - timescale);
 		white = Resources.Load("WhiteTexture") as Texture2D;
@@ -113,8 +113,8 @@ public class Tenis : MonoBehaviour {
     }
 	// Use this for initialization
 	void Start () {
-		r1 = new Rect(0,0, Screen.width*0.99f, Screen.height*0.11f);
-		r2 = new Rect(Screen.width*0.46f, Screen.height-0.08f*Screen.width, 0.08f*Screen.width, 0.08f*Screen.width);
+		topBar = new Rect(0,0, Screen.width*0.99f, Screen.height*0.11f);
+		sideButton = new Rect(Screen.width*0.46f, Screen.height-0.08f*Screen.width, 0.08f*Screen.width, 0.08f*Screen.width);
 		r3 = new Rect(Screen.height*0.02f, -Screen.height*0.02f, Screen.height*0.15f, Screen.height*0.15f);
 	}
 	private void exit(bool strona){
@@ -137,7 +137,7 @@ public class Tenis : MonoBehaviour {
 				exit(false);
 			// A positive camera z means the view is from the other end, so names and scores are
 			// swapped to match the player's left and right.
-			if(GUI.Button(r1, (cam.transform.position.z > 0 ? (comp == 5 ? "Player B      " + punktyB + " : " + punktyA + "      Player A" : comp + " Comp      " + punktyB + " : " + punktyA+ "      Player A") : ("Player A      "+ punktyA+" : "+ punktyB + (comp == 5 ? "      Player B" : "      Comp " + comp) )) ,GUI.skin.label)){
+			if(GUI.Button(topBar, (cam.transform.position.z > 0 ? (comp == 5 ? "Player B      " + punktyB + " : " + punktyA + "      Player A" : comp + " Comp      " + punktyB + " : " + punktyA+ "      Player A") : ("Player A      "+ punktyA+" : "+ punktyB + (comp == 5 ? "      Player B" : "      Comp " + comp) )) ,GUI.skin.label)){
                 // gornyBut stops the same release from also counting as a swing in Update.
                 this.gornyBut = true;
 				// The outer 15% strips act as Quit and Settings. Which one acts as which depends
@@ -153,10 +153,10 @@ public class Tenis : MonoBehaviour {
 				}
 			}
 			GUI.skin.label.alignment = cam.transform.position.z < 0 ? TextAnchor.MiddleRight : TextAnchor.MiddleLeft;
-			GUI.Label(r1," Q. ");
+			GUI.Label(topBar," Q. ");
 			GUI.skin.label.alignment = cam.transform.position.z < 0 ? TextAnchor.MiddleLeft : TextAnchor.MiddleRight;
-			GUI.Label(r1," S.");
-			if(GUI.Button(r2,lp,GUI.skin.label))
+			GUI.Label(topBar," S.");
+			if(GUI.Button(sideButton,lp,GUI.skin.label))
 				ustawStrone(cam.transform.position.z > 0);
 		}else{
 			GUI.color = Color.black;
@@ -311,8 +311,8 @@ public class Tenis : MonoBehaviour {
 					napis = "Show Dots " + (showDots?"1":"0");
 					// Moving the cubes far below the scene hides any trail left behind when dots
 					// are turned off.
-					for(i = 0; i < al.Count; i++)
-						((GameObject)al[i]).transform.position = Vector3.down * 100;
+					for(i = 0; i < dots.Count; i++)
+						((GameObject)dots[i]).transform.position = Vector3.down * 100;
 					PlayerPrefs.SetInt("showDots", showDots ? 1 : 0);
 				}
 
@@ -396,10 +396,10 @@ public class Tenis : MonoBehaviour {
 		// only then.
 		if(!sun){
             if (UnityEngine.Random.value < 0.2f)
-                now = (Color)(kolory[(int)(UnityEngine.Random.value * kolory.Count) % kolory.Count]);
+                targetColor = (Color)(kolory[(int)(UnityEngine.Random.value * kolory.Count) % kolory.Count]);
 			if(stan == Stany.serw)
                 pilka.GetComponent<Renderer>().material.color = pilka.GetComponent<Renderer>().material.color * 0.96f
-                    + 0.04f * now;
+                    + 0.04f * targetColor;
 			rakietka.GetComponent<Renderer>().enabled = true;
 			// The racket face normal n comes from the stored angle "wys", a fraction of π. The
 			// same formula appears in zatrzymaj and serwis and must stay in step with the Euler
@@ -417,22 +417,22 @@ public class Tenis : MonoBehaviour {
                 gornyBut = false;
 				// The first projection finds depth at 100 units. The second rescales it so the
 				// touch lands in the camera's z plane.
-				pom = cam.GetComponent<Camera>().ScreenToWorldPoint(Vector3.right * Input.mousePosition.x+ Vector3.up * Input.mousePosition.y +
+				touch = cam.GetComponent<Camera>().ScreenToWorldPoint(Vector3.right * Input.mousePosition.x+ Vector3.up * Input.mousePosition.y +
 				                                                    Vector3.forward*100);
-				pom = cam.GetComponent<Camera>().ScreenToWorldPoint(Vector3.right * Input.mousePosition.x + Vector3.up * Input.mousePosition.y +
-				                                                    Vector3.forward * cam.transform.position.z * 100 / (cam.GetComponent<Camera>().transform.position.z-this.pom.z));
-				Vector3 lpom = this.pom - this.pilka.transform.position - 5 * this.n;
+				touch = cam.GetComponent<Camera>().ScreenToWorldPoint(Vector3.right * Input.mousePosition.x + Vector3.up * Input.mousePosition.y +
+				                                                    Vector3.forward * cam.transform.position.z * 100 / (cam.GetComponent<Camera>().transform.position.z-this.touch.z));
+				Vector3 lpom = this.touch - this.pilka.transform.position - 5 * this.n;
                 // The racket follows the finger only when it is more than 25 units off the ball
                 // and on the same side of the net.
-                if (lpom.magnitude > 25 && Mathf.Abs(this.pom.x) + 25 > Mathf.Abs(this.pilka.transform.position.x) &&
-                    this.pom.x * this.pilka.transform.position.x > 0)
+                if (lpom.magnitude > 25 && Mathf.Abs(this.touch.x) + 25 > Mathf.Abs(this.pilka.transform.position.x) &&
+                    this.touch.x * this.pilka.transform.position.x > 0)
                 {
                     Vector3 pilkaXY = Vector3.right * this.pilka.transform.position.x + Vector3.up * this.pilka.transform.position.y;
                     // The racket sits 60% of the way from ball to finger, pulled 15 back along
                     // that line and 5 behind the face. If the finger is nearer the net than the
                     // ball, x is pinned to the ball.
-                    this.rakietka.transform.position = pilkaXY + 0.6f * (this.pom - pilkaXY) - (this.pom - pilkaXY).normalized * 15 - 5 * this.n;
-                    this.rakietka.transform.position = Mathf.Abs(this.pom.x) > Mathf.Abs(this.pilka.transform.position.x) ? this.rakietka.transform.position :
+                    this.rakietka.transform.position = pilkaXY + 0.6f * (this.touch - pilkaXY) - (this.touch - pilkaXY).normalized * 15 - 5 * this.n;
+                    this.rakietka.transform.position = Mathf.Abs(this.touch.x) > Mathf.Abs(this.pilka.transform.position.x) ? this.rakietka.transform.position :
                         Vector3.up * this.rakietka.transform.position.y + Vector3.right * this.pilka.transform.position.x - 5 * this.n;
                 }
 				this.ustawCienPal();
@@ -447,8 +447,8 @@ public class Tenis : MonoBehaviour {
 				}
 			}
 			if(Input.GetMouseButtonUp(0) && !gornyBut && czasWin + 1 < Time.time)
-			if(Mathf.Abs(this.pom.x) + 25 > Mathf.Abs(this.pilka.transform.position.x) &&
-			   this.pom.x * this.pilka.transform.position.x > 0){
+			if(Mathf.Abs(this.touch.x) + 25 > Mathf.Abs(this.pilka.transform.position.x) &&
+			   this.touch.x * this.pilka.transform.position.x > 0){
 				// On release, the swing runs from the current racket position to 5 behind the ball
 				// along the face normal.
 				this.fr = this.rakietka.transform.position;
@@ -488,9 +488,9 @@ public class Tenis : MonoBehaviour {
 		if(this.showDots){
 			// Moves the oldest trail cube to the front at the ball, so the trail stays 20 samples
 			// long without new objects.
-			this.al.Insert(0, al[al.Count-1]);
-			((GameObject)this.al[0]).transform.position = this.pilka.transform.position;
-			this.al.RemoveAt(this.al.Count-1);
+			this.dots.Insert(0, dots[dots.Count-1]);
+			((GameObject)this.dots[0]).transform.position = this.pilka.transform.position;
+			this.dots.RemoveAt(this.dots.Count-1);
 		}
 		#region naliczanie ruchu pilki
 		// Motion starts only after the first second and only while the ball is in play.
@@ -616,14 +616,14 @@ public class Tenis : MonoBehaviour {
 	}
 	IEnumerator przedOdbiciem(){
 		// The racket winds up from three times the swing length behind fr and sweeps to the ball
-		// in 0.25 s (tt grows by 4 per second).
-		pp = this.fr + 3 * (this.fr-this.to);
+		// in 0.25 s (swingProgress grows by 4 per second).
+		windUp = this.fr + 3 * (this.fr-this.to);
 		czas = Time.time;
 		do{
-			tt = (Time.time-czas)*4;
-			this.rakietka.transform.position = pp * (1-tt) + this.to * tt;
+			swingProgress = (Time.time-czas)*4;
+			this.rakietka.transform.position = windUp * (1-swingProgress) + this.to * swingProgress;
 			yield return null;
-		}while(tt < 1);
+		}while(swingProgress < 1);
 		this.rakietka.transform.position = fr;
 		this.odbij();
 	}
@@ -654,15 +654,15 @@ public class Tenis : MonoBehaviour {
 	private IEnumerator zatrzymaj(){
 		this.sunF = Time.time;
 		// The wait lets the bounce finish before the next shot is aimed.
-		yield return wfs; f = true;
+		yield return wfs; keepWaiting = true;
 		kat = 0;
 		// While the ball is high, or high and deep on the left, waiting continues, with a 6%
 		// chance each frame to stop early.
-		while(((akt.y>88 || (akt.x<-160 && akt.y>55)) && f))
+		while(((akt.y>88 || (akt.x<-160 && akt.y>55)) && keepWaiting))
 			if(UnityEngine.Random.value < 0.94)
 				yield return null;
 			else
-				f = false;
+				keepWaiting = false;
 		if(this.sun){
             kat = 0.7f * UnityEngine.Random.value - 0.35f;
             if (czyB)
@@ -696,7 +696,7 @@ public class Tenis : MonoBehaviour {
 			// is used.
 			for(j =0;j<250;j++)
 				this.losuj();
-            fr = rrr;
+            fr = racketTry;
 			to = this.pilka.transform.position-5*n;
 			StartCoroutine(przedOdbiciem());
 		}
@@ -707,8 +707,8 @@ public class Tenis : MonoBehaviour {
         case 1:
             // The racket is scattered around the ball: x up to 40% further out, and y from -50% to
             // +30% of the ball height, lowered by 5% of |x|.
-            this.rrr = Vector3.right * akt.x * (1 + 0.4f * UnityEngine.Random.value) + Vector3.up * (akt.y* (1 + UnityEngine.Random.value * 0.8f - 0.5f) - 0.05f * Mathf.Abs(akt.x)) - 5 * this.n;
-			this.rakietka.transform.position = this.rrr;
+            this.racketTry = Vector3.right * akt.x * (1 + 0.4f * UnityEngine.Random.value) + Vector3.up * (akt.y* (1 + UnityEngine.Random.value * 0.8f - 0.5f) - 0.05f * Mathf.Abs(akt.x)) - 5 * this.n;
+			this.rakietka.transform.position = this.racketTry;
 			this.v = 750 * (this.pilka.transform.position-this.rakietka.transform.position- (1.2f+difficulty*0.05f)*this.vPilki);
 			this.v = 0.005f * this.v.normalized * (0.5f * Mathf.Abs(akt.x)  + Mathf.Pow(1 + this.v.magnitude,0.8f));
 			this.v = Vector3.left * Mathf.Sign(this.akt.x) * Mathf.Abs(this.v.x) + Vector3.up * 1.1f *this.v.y;
@@ -724,8 +724,8 @@ public class Tenis : MonoBehaviour {
 				}
 			break;
 		case 2:
-                this.rrr = Vector3.right * akt.x * (1 + 0.4f * UnityEngine.Random.value) + Vector3.up * (akt.y* (1 + UnityEngine.Random.value * 0.8f - 0.5f) - 0.05f * Mathf.Abs(akt.x)) - 5 * this.n;
-			this.rakietka.transform.position = this.rrr;
+                this.racketTry = Vector3.right * akt.x * (1 + 0.4f * UnityEngine.Random.value) + Vector3.up * (akt.y* (1 + UnityEngine.Random.value * 0.8f - 0.5f) - 0.05f * Mathf.Abs(akt.x)) - 5 * this.n;
+			this.rakietka.transform.position = this.racketTry;
 			this.v = 750 * (this.pilka.transform.position-this.rakietka.transform.position- (1.2f+difficulty*0.05f)*this.vPilki);
 			this.v = 0.005f * this.v.normalized * (0.5f * Mathf.Abs(akt.x)  + Mathf.Pow(1 + this.v.magnitude, 0.8f));
 			this.v = Vector3.left * Mathf.Sign(this.akt.x) * Mathf.Abs(this.v.x) + Vector3.up * 1.1f *this.v.y;
@@ -740,8 +740,8 @@ public class Tenis : MonoBehaviour {
 				}
 			break;
 		case 3:
-                this.rrr = Vector3.right * akt.x * (1 + 0.4f * UnityEngine.Random.value) + Vector3.up * (akt.y* (1 + UnityEngine.Random.value * 0.8f - 0.5f) - 0.05f * Mathf.Abs(akt.x)) - 5 * this.n;
-			this.rakietka.transform.position = this.rrr;
+                this.racketTry = Vector3.right * akt.x * (1 + 0.4f * UnityEngine.Random.value) + Vector3.up * (akt.y* (1 + UnityEngine.Random.value * 0.8f - 0.5f) - 0.05f * Mathf.Abs(akt.x)) - 5 * this.n;
+			this.rakietka.transform.position = this.racketTry;
 			this.v = 750 * (this.pilka.transform.position-this.rakietka.transform.position- (1.2f+difficulty*0.05f)*this.vPilki);
 			this.v = 0.005f * this.v.normalized * (0.5f * Mathf.Abs(akt.x)  + Mathf.Pow(1 + this.v.magnitude,0.8f));
 			this.v = Vector3.left * Mathf.Sign(this.akt.x) * Mathf.Abs(this.v.x) + Vector3.up * 1.1f *this.v.y;
@@ -756,8 +756,8 @@ public class Tenis : MonoBehaviour {
 				}
 			break;
 		case 0:
-                this.rrr = Vector3.right * akt.x * (1 + 0.4f * UnityEngine.Random.value) + Vector3.up * (akt.y * (1 + UnityEngine.Random.value * 0.8f - 0.5f) - 0.05f * Mathf.Abs(akt.x)) - 5 * this.n;
-			this.rakietka.transform.position = this.rrr;
+                this.racketTry = Vector3.right * akt.x * (1 + 0.4f * UnityEngine.Random.value) + Vector3.up * (akt.y * (1 + UnityEngine.Random.value * 0.8f - 0.5f) - 0.05f * Mathf.Abs(akt.x)) - 5 * this.n;
+			this.rakietka.transform.position = this.racketTry;
 			this.v = 750 * (this.pilka.transform.position-this.rakietka.transform.position- (1.2f+difficulty*0.05f)*this.vPilki);
 			this.v = 0.005f * this.v.normalized * (0.5f * Mathf.Abs(akt.x)  + Mathf.Pow(1 + this.v.magnitude,0.8f));
 			this.v = Vector3.left * Mathf.Sign(this.akt.x) * Mathf.Abs(this.v.x) + Vector3.up * 1.1f *this.v.y;
