@@ -73,11 +73,9 @@ public class Tenis : MonoBehaviour {
         // The clone marks where the last point ended. serwis moves it to the ball and colours it
         // by who scored.
         stary = (GameObject)Instantiate(pilka);
-        Material m = pilka.GetComponent<Renderer>().material;
         GameObject punkt;
-        Color c = Color.white;
-        linia.GetComponent<Renderer>().material.color = c;
-        m.color = c;
+        linia.GetComponent<Renderer>().material.color = Color.white;
+        pilka.GetComponent<Renderer>().material.color = Color.white;
         // Twenty cubes form the trail. FixedUpdate rotates them as a ring, so the count fixes the
         // trail length.
         for (i = 0; i < 20; i++)
@@ -409,7 +407,7 @@ public class Tenis : MonoBehaviour {
 			// The camera eases toward the ball (2.7% per frame) only on A's side or in two-player
 			// and random modes.
 			if(comp >= 4 || !(akt.x > 0)){
-				cam.GetComponent<Camera>().fieldOfView = cam.GetComponent<Camera>().fieldOfView *0.973f + 0.027f * (Mathf.Abs(akt.x) * 0.077f + 26f);
+				cam.fieldOfView = cam.fieldOfView *0.973f + 0.027f * (Mathf.Abs(akt.x) * 0.077f + 26f);
 				cam.transform.position = cam.transform.position * (0.973f) + 0.027f*(Vector3.right* pilka.transform.position.x * 0.25f + Vector3.up * cam.transform.position.y + Vector3.forward *cam.transform.position.z);
 			}
 			if(Input.GetMouseButton(0) && czasWin + 1 < Time.time){
@@ -417,14 +415,13 @@ public class Tenis : MonoBehaviour {
                 gornyBut = false;
 				// The first projection finds depth at 100 units. The second rescales it so the
 				// touch lands in the camera's z plane.
-				touch = cam.GetComponent<Camera>().ScreenToWorldPoint(Vector3.right * Input.mousePosition.x+ Vector3.up * Input.mousePosition.y +
+				touch = cam.ScreenToWorldPoint(Vector3.right * Input.mousePosition.x+ Vector3.up * Input.mousePosition.y +
 				                                                    Vector3.forward*100);
-				touch = cam.GetComponent<Camera>().ScreenToWorldPoint(Vector3.right * Input.mousePosition.x + Vector3.up * Input.mousePosition.y +
-				                                                    Vector3.forward * cam.transform.position.z * 100 / (cam.GetComponent<Camera>().transform.position.z-this.touch.z));
-				Vector3 lpom = this.touch - this.pilka.transform.position - 5 * this.n;
+				touch = cam.ScreenToWorldPoint(Vector3.right * Input.mousePosition.x + Vector3.up * Input.mousePosition.y +
+				                                                    Vector3.forward * cam.transform.position.z * 100 / (cam.transform.position.z-this.touch.z));
                 // The racket follows the finger only when it is more than 25 units off the ball
                 // and on the same side of the net.
-                if (lpom.magnitude > 25 && Mathf.Abs(this.touch.x) + 25 > Mathf.Abs(this.pilka.transform.position.x) &&
+                if ((this.touch - this.pilka.transform.position - 5 * this.n).magnitude > 25 && Mathf.Abs(this.touch.x) + 25 > Mathf.Abs(this.pilka.transform.position.x) &&
                     this.touch.x * this.pilka.transform.position.x > 0)
                 {
                     Vector3 pilkaXY = Vector3.right * this.pilka.transform.position.x + Vector3.up * this.pilka.transform.position.y;
